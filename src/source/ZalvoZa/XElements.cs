@@ -515,6 +515,13 @@ namespace C1.Win.ZalvoZa
                 return _panel;
             }
         }
+        internal Rectangle PanelBounds
+        {
+            get
+            {
+                return _outerPanel.FillBounds;
+            }
+        }
 
         internal void ApplyTheme(ScTheme theme)
         {

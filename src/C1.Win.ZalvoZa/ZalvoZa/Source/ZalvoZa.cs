@@ -17,6 +17,7 @@ namespace C1.Win.ZalvoZa
     using C1.Util.Win;
     using C1.Win.C1Themes.Shared;
     using C1.Win.ZalvoZa.Localization;
+    using ToolTipGradient = C1.Win.C1SuperTooltip.BackgroundGradient;
     #endregion
 
     /// <summary>
