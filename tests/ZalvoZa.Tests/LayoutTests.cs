@@ -38,8 +38,10 @@ namespace C1.Win.ZalvoZa.Tests
                 Assert.Equal(new Rectangle(2, 2, 596, 100), top.Bounds);
                 Assert.Equal(new Rectangle(2, 124, 150, 274), left.Bounds);
 
+                Harness.Pump();
                 h.Container.Panels.Clear();
                 Assert.Empty(h.Container.Controls);
+                Assert.Equal(h.Container.BackColor.ToArgb(), h.Snapshot().GetPixel(154, 200).ToArgb());
             }
         }
 

@@ -132,6 +132,7 @@ namespace C1.Win.ZalvoZa
             {
                 panels[i].SetOwner(null);
             }
+			RealignPanels();
 		}
 
         // sizing
