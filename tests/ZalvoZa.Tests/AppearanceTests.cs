@@ -144,7 +144,8 @@ namespace C1.Win.ZalvoZa.Tests
                 h.Move(146, 200);
                 Harness.Pump();
 
-                // what the screen shows below the pointer
+                // what the screen shows below the pointer; the pointer itself stays uncovered,
+                // else the tooltip window takes the mouse from the container
                 Point at = h.Container.PointToScreen(new Point(100, 200));
                 using (Bitmap screen = new Bitmap(300, 80))
                 {
@@ -152,7 +153,7 @@ namespace C1.Win.ZalvoZa.Tests
                     {
                         g.CopyFromScreen(at, Point.Empty, screen.Size);
                     }
-                    int[] seen = new int[3];
+                    int[] seen = new int[4];
                     for (int y = 0; y < screen.Height; y++)
                     {
                         for (int x = 0; x < screen.Width; x++)
@@ -161,9 +162,10 @@ namespace C1.Win.ZalvoZa.Tests
                             seen[0] += argb == Color.Yellow.ToArgb() ? 1 : 0;
                             seen[1] += argb == Color.Red.ToArgb() ? 1 : 0;
                             seen[2] += argb == Color.Blue.ToArgb() ? 1 : 0;
+                            seen[3] += argb == Color.Yellow.ToArgb() && y < SystemInformation.CursorSize.Height ? 1 : 0;
                         }
                     }
-                    Assert.True(seen[0] > 500 && seen[1] > 50 && seen[2] > 20, string.Join(",", seen));
+                    Assert.True(seen[0] > 500 && seen[1] > 50 && seen[2] > 20 && seen[3] == 0, string.Join(",", seen));
                 }
                 h.Container.InnerTooltip.Hide(h.Container);
             }
