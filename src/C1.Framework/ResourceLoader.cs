@@ -105,10 +105,9 @@ namespace C1.Framework
         public static Image DecodeImage(string data)
         {
             byte[] imageBytes = Convert.FromBase64String(data);
-            using (MemoryStream ms = new MemoryStream(imageBytes))
-            {
-                return Image.FromStream(ms);
-            }
+            // the image reads from its stream while it lives, so the stream stays open
+            MemoryStream ms = new MemoryStream(imageBytes);
+            return Image.FromStream(ms);
         }
 
 		/// <summary>

@@ -70,6 +70,18 @@ namespace C1.Win.ZalvoZa.Tests
                 images.Add(list);
             }
             Assert.Equal(new[] { "Close", "Open" }, images.Cast<ImageEntry>().Select(e => e.Key));
+            ImageCollection imported = new ImageCollection(null);
+            Func<Color, Bitmap> filled = c => { Bitmap b = new Bitmap(9, 9); using (Graphics g = Graphics.FromImage(b)) g.Clear(c); return b; };
+            using (ImageList list = new ImageList())
+            {
+                // a keyless image and two under one key: each entry gets its own image
+                list.Images.Add(filled(Color.Red));
+                list.Images.Add("Twice", filled(Color.Lime));
+                list.Images.Add("Twice", filled(Color.Blue));
+                imported.Add(list);
+            }
+            Assert.Equal(new[] { Color.Red.ToArgb(), Color.Lime.ToArgb(), Color.Blue.ToArgb() },
+                imported.Cast<ImageEntry>().Select(e => ((Bitmap)e.Image).GetPixel(4, 4).ToArgb()));
             Assert.Equal(1, images.IndexOf("OPEN"));
             Assert.Equal("Close", images["close"].Key);
             Assert.Null(images["Save"]);

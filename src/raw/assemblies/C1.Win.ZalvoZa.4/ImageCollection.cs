@@ -77,9 +77,9 @@ namespace C1.Win.ZalvoZa
 		}
 		public void Add(System.Windows.Forms.ImageList list)
 		{
-			foreach (string item in list.Images.Keys)
+			for (int i = 0; i < list.Images.Count; i++)
 			{
-				Add(item, list.Images[item]);
+				Add(list.Images.Keys[i], list.Images[i]);
 			}
 		}
 		public void Insert(int index, ImageEntry entry)
