@@ -69,15 +69,15 @@ namespace C1.Win.ZalvoZa
         {
             if (dispose)
             {
-                int buttonCount = Count;
-                if (buttonCount > 0)
+                int panelCount = Count;
+                if (panelCount > 0)
                 {
-                    C1SplitterPanel[] buttons = (C1SplitterPanel[])Array.CreateInstance(typeof(C1SplitterPanel), buttonCount);
-                    Items.CopyTo(buttons, 0);
+                    C1SplitterPanel[] panels = new C1SplitterPanel[panelCount];
+                    Items.CopyTo(panels, 0);
                     Clear();
-                    for (int i = 0; i < buttonCount; i++)
+                    for (int i = 0; i < panelCount; i++)
                     {
-                        buttons[i].Dispose();
+                        panels[i].Dispose();
                     }
                 }
             }
@@ -125,7 +125,7 @@ namespace C1.Win.ZalvoZa
 		protected override void ClearItems()
 		{
             int panelCount = Items.Count;
-            C1SplitterPanel[] panels = (C1SplitterPanel[])Array.CreateInstance(typeof(C1SplitterPanel), panelCount);
+            C1SplitterPanel[] panels = new C1SplitterPanel[panelCount];
             Items.CopyTo(panels, 0);
             base.ClearItems();
             for (int i = 0; i < panelCount; i++)
