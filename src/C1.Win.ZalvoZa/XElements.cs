@@ -84,10 +84,9 @@ namespace C1.Win.ZalvoZa
         {
             Style style = theme[ScStyles.CollapsingHandle].Clone();
             Image img = null;
-            C1SplitterPanel panel = _panel;
-            ZalvoZa sc = panel.SplitContainer;
-            bool useCollapsed = panel.Visible ? false : true;
-            switch (panel.Dock)
+            ZalvoZa sc = _panel.SplitContainer;
+            bool useCollapsed = !_panel.Visible;
+            switch (_panel.Dock)
             {
                 default:
                     break;
@@ -350,7 +349,7 @@ namespace C1.Win.ZalvoZa
     internal class OwnerDrawCell : C1.Framework.RowPanel, IEllipsisAware, IToolTipElement
     {
         private C1SplitterPanel _panel;
-        private bool _skipChilden;
+        private bool _skipChildren;
         private string _toolTip = string.Empty;
 
         internal OwnerDrawCell(C1SplitterPanel panel)
@@ -391,13 +390,13 @@ namespace C1.Win.ZalvoZa
 
             DrawHeaderEventArgs e = new DrawHeaderEventArgs(g, r);
             _panel.RaiseDrawHeader(e);
-            _skipChilden = e.Finished;
+            _skipChildren = e.Finished;
 
             g.Clip = clip;
         }
         public override void RenderChildren(Graphics g, Rectangle r)
         {
-            if (!_skipChilden)
+            if (!_skipChildren)
             {
                 base.RenderChildren(g, r);
             }
@@ -430,7 +429,7 @@ namespace C1.Win.ZalvoZa
     internal class CloseButtonElement : ButtonElement, IToolTipElement
     {
         private C1SplitterPanel _panel;
-        private bool _mouseDownOccured;
+        private bool _mouseDownOccurred;
 
         internal CloseButtonElement(C1SplitterPanel panel)
         {
@@ -464,7 +463,7 @@ namespace C1.Win.ZalvoZa
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    _mouseDownOccured = true;
+                    _mouseDownOccurred = true;
                 }
                 base.OnMouseDown(e);
             }
@@ -472,7 +471,7 @@ namespace C1.Win.ZalvoZa
         public override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (_mouseDownOccured)
+            if (_mouseDownOccurred)
             {
                 base.IsHot = base.IsPressed = ScUtil.IsElementHot(this);
             }
@@ -481,7 +480,7 @@ namespace C1.Win.ZalvoZa
         {
             if (base.IsPressed && e.Button == MouseButtons.Left)
             {
-                if (_mouseDownOccured && ScUtil.IsElementHot(this))
+                if (_mouseDownOccurred && ScUtil.IsElementHot(this))
                 {
                     OnClick();
                 }
@@ -489,7 +488,7 @@ namespace C1.Win.ZalvoZa
             }
             if (e.Button == MouseButtons.Left)
             {
-                _mouseDownOccured = false;
+                _mouseDownOccurred = false;
             }
         }
     }
