@@ -9,6 +9,7 @@ namespace C1.Win.ZalvoZa
     using System.ComponentModel.Design.Serialization;
     using System.Drawing;
     using System.Drawing.Design;
+    using System.Drawing.Imaging;
     using System.Drawing.Text;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
@@ -1473,7 +1474,7 @@ namespace C1.Win.ZalvoZa
                         }
 
                         Image img = panel.BackgroundImage;
-                        if (img != null && (img.Flags & 2) != 0 && panel.BackgroundImageLayout == ImageLayout.Tile)
+                        if (img != null && (img.Flags & (int)ImageFlags.HasAlpha) != 0 && panel.BackgroundImageLayout == ImageLayout.Tile)
                         {
                             return;
                         }
@@ -1642,7 +1643,7 @@ namespace C1.Win.ZalvoZa
             }
         }
 
-        // Collapsing Hande
+        // Collapsing Handle
 
         private Image VCollapseSet
         {
@@ -1852,7 +1853,7 @@ namespace C1.Win.ZalvoZa
         {
             get
             {
-                return (this.RightToLeft == RightToLeft.Yes) ? true : false;
+                return this.RightToLeft == RightToLeft.Yes;
             }
         }
 
@@ -2093,7 +2094,7 @@ namespace C1.Win.ZalvoZa
             }
             this.EnlargeCollapsingHandle = themeProxy.GetBool(sCollapsingArea + "EnlargeCollapsingHandle", false);
 
-            // PaneHeader
+            // PanelHeader
             this.HeaderHeight = themeProxy.GetInt(sPanelHeader + "HeaderHeight", 21);
             this.BoldHeaderFont = themeProxy.GetBool(sPanelHeader + "BoldHeaderFont", true);
             this.HeaderTextOffset = themeProxy.GetInt(sPanelHeader + "HeaderTextOffset", 6);
